@@ -59,6 +59,26 @@ public class FadeController : MonoBehaviour {
 		return isFading;
 	}
 
+	// シーン移行なしのフェード
+	public void FadeOut( float interval ){
+		StartCoroutine( Fade( 0f, 1f, interval ) );
+	}
+
+	public void FadeIn( float interval ){
+		StartCoroutine( Fade( 1f, 0f, interval ) );
+	}
+
+	private IEnumerator Fade( float fromAlpha, float toAlpha, float interval ){
+		isFading = true;
+		float time = 0;
+		while( time <= interval ){
+			fadeAlpha = Mathf.Lerp(fromAlpha,toAlpha,time/interval);
+			time += deltaTime;
+			yield return 0;
+		}
+		isFading = false;
+	}
+
 	private IEnumerator TransScene( string scene, float interval ){
 		// だんだん画面を黒くする
 		isFading = true;

@@ -88,8 +88,8 @@ public class GameController : MonoBehaviour {
 		DebugMode();
 
 
-		SceneCtrlObj.Update();
 		SceneControl();
+		SceneCtrlObj.Update();
 		GameControll();
  		Singleton<SoundPlayer>.instance.update();
     }

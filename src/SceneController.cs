@@ -341,6 +341,9 @@ public class SceneController {
 				if ((Input.GetButton ("Shot") || Input.GetButton ("Special") || up > 0.5f || up < -0.5f)) {
 					fToRankingTimer = 0.0f;
 				}
+				if (Input.GetButton ("Shot")) {
+					ReqNextScene(Define.eGAMECTL_SCENE.STAGE);
+				}
 			}
 		}
 

@@ -35,10 +35,12 @@ public class FadeManager : Singleton<FadeManager> {
 
 	public void FadeOut( float interval ) {
 		Setup();
+		FadeCtrl.FadeOut( interval );
 	}
 
 	public void FadeIn( float interval ) {
 		Setup();
+		FadeCtrl.FadeIn( interval );
 	}
 
 
