@@ -75,7 +75,7 @@ namespace UnityEngine
 				}
 			}
 			foreach( Routine r in routines.ToArray() ) {
-				if( !r.owner || !r.owner.gameObject ) {
+				if( !r.owner ) {
 					routines.Remove( r );
 				} else if( r.frame < frame && Time.time >= r.until ) {
 					Step( r );
@@ -97,13 +97,13 @@ namespace UnityEngine
 
 		private static bool Running( MonoBehaviour script ) => script && script.enabled && script.gameObject.activeInHierarchy;
 
-		private static IEnumerable<T> Live<T>() => objects.Where( o => o.activeInHierarchy ).SelectMany( o => o.GetComponents<T>() ).ToArray();
+		private static T[] Live<T>() => objects.Where( o => o.activeInHierarchy ).SelectMany( o => o.GetComponents<T>() ).ToArray();
 
 		private static void Physics() {
 			foreach( Rigidbody2D body in Live<Rigidbody2D>() ) {
 				body.transform.position += (Vector3)body.velocity * Time.deltaTime;
 			}
-			BoxCollider2D[] boxes = Live<BoxCollider2D>().ToArray();
+			BoxCollider2D[] boxes = Live<BoxCollider2D>();
 			HashSet<(BoxCollider2D, BoxCollider2D)> now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 			for( int i = 0; i < boxes.Length; i++ ) {
 				for( int j = i + 1; j < boxes.Length; j++ ) {
