@@ -20,8 +20,9 @@ namespace UnityEngine
 
 		internal bool Overlaps( BoxCollider2D other ) {
 			Vector3 diff = transform.position - other.transform.position;
-			Vector2 span = new Vector2( ( Extent().x + other.Extent().x ) / 2f, ( Extent().y + other.Extent().y ) / 2f );
-			return System.Math.Abs( diff.x ) < span.x && System.Math.Abs( diff.y ) < span.y;
+			Vector2 mine = Extent();
+			Vector2 theirs = other.Extent();
+			return System.Math.Abs( diff.x ) * 2f < mine.x + theirs.x && System.Math.Abs( diff.y ) * 2f < mine.y + theirs.y;
 		}
 	}
 
