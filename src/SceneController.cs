@@ -453,7 +453,7 @@ public class SceneController {
 			fActionTime			+= this.deltaTime;
 
 			// Player‚ª‰ó‚ê‚½‚ç”­‚é
-			if(!players[0].GetComponent<Player>().CheckPlayerEnableState()){
+			if((players.Length > 0) && !players[0].GetComponent<Player>().CheckPlayerEnableState()){
 				ReqNextScene(Define.eGAMECTL_SCENE.CONTINUE);
 
 			}else if ((players.Length > 0) && Input.GetButton ("Pause") && (fActionTime > 1.0f )) {
@@ -472,7 +472,7 @@ public class SceneController {
 					if(bosses.Length == 1){
 
 						//HP‚ª0‚É‚È‚Á‚½‚Ì‚ÅA¡‚Í–³“GT‚Ö
-						if((bosses[0].GetComponent<Enemy>().hp <= 0) && (!players[0].GetComponent<Player>().GetInvincibleState()) ){
+						if((bosses[0].GetComponent<Enemy>().hp <= 0) && (players.Length > 0) && (!players[0].GetComponent<Player>().GetInvincibleState()) ){
 							//Player‚Ì–³“G‰»
 							players[0].GetComponent<Player>().EnableInvincibleForever();
 

@@ -1,3 +1,4 @@
+using System.IO;
 using Define;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,6 +35,20 @@ public class StageTests : Play
 		RunUntil( () => !boss, "Shot" );
 		Assert.True( Player.GetInvincibleState() );
 		RunUntil( () => Now == eGAMECTL_SCENE.RESULT );
+	}
+
+	[Fact]
+	public void StageWithNoPlayerLeftStillEndsInTheResultWhenTheBossFalls() {
+		NewGame();
+		Run( "60" );
+		StringWriter errors = new StringWriter();
+		System.Console.SetError( errors );
+		Object.Destroy( CommonScript.GetPlayerObject()[0] );
+		Enemy boss = Tagged( "Boss" ).GetComponent<Enemy>();
+		boss.hp = 1;
+		Object.Instantiate( game.BulletPlayer, boss.transform.position, Quaternion.Euler( 0, 0, 0 ) );
+		RunUntil( () => Now == eGAMECTL_SCENE.RESULT );
+		Assert.Equal( "", errors.ToString() );
 	}
 
 	[Fact]
