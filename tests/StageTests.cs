@@ -41,6 +41,7 @@ public class StageTests : Play
 	public void StageWithNoPlayerLeftStillEndsInTheResultWhenTheBossFalls() {
 		NewGame();
 		Run( "60" );
+		TextWriter standardError = System.Console.Error;
 		StringWriter errors = new StringWriter();
 		System.Console.SetError( errors );
 		Object.Destroy( CommonScript.GetPlayerObject()[0] );
@@ -48,6 +49,7 @@ public class StageTests : Play
 		boss.hp = 1;
 		Object.Instantiate( game.BulletPlayer, boss.transform.position, Quaternion.Euler( 0, 0, 0 ) );
 		RunUntil( () => Now == eGAMECTL_SCENE.RESULT );
+		System.Console.SetError( standardError );
 		Assert.Equal( "", errors.ToString() );
 	}
 
