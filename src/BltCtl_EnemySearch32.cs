@@ -27,8 +27,8 @@ public class BltCtl_EnemySearch32 : MonoBehaviour {
 		//今回はあえて直滑降とした。
 		float bullet_speed = MakeBullet.transform.GetComponent<Bullet_enemy_normal>().speed;
 		Vector2 CalcSpeed;
-		CalcSpeed.x = Mathf.Cos( 0.017453292f*iCalcAngle ) * bullet_speed;
-		CalcSpeed.y = Mathf.Sin( 0.017453292f*iCalcAngle ) * bullet_speed;
+		CalcSpeed.x = Mathf.Cos( Mathf.Deg2Rad*iCalcAngle ) * bullet_speed;
+		CalcSpeed.y = Mathf.Sin( Mathf.Deg2Rad*iCalcAngle ) * bullet_speed;
 		MakeBullet.transform.GetComponent<Rigidbody2D>().velocity = CalcSpeed;
 		
 		bDelete = true;

@@ -37,8 +37,8 @@ public class BltCtl_SeedFlower : MonoBehaviour {
 					speed = MakeBullet.transform.GetComponent<Blt_Flower>().speed;
 					SetAngle = Random.Range( 0, 360 );
 					Vector2 CalcSpeed;
-					CalcSpeed.x = Mathf.Cos( 0.017453292f*SetAngle ) * speed;
-					CalcSpeed.y = Mathf.Sin( 0.017453292f*SetAngle ) * speed;
+					CalcSpeed.x = Mathf.Cos( Mathf.Deg2Rad*SetAngle ) * speed;
+					CalcSpeed.y = Mathf.Sin( Mathf.Deg2Rad*SetAngle ) * speed;
 					MakeBullet.transform.GetComponent<Rigidbody2D>().velocity = CalcSpeed;
 				}
 				

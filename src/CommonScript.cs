@@ -93,10 +93,10 @@ public static class CommonScript {
 		Vector2 SelfPos = (Vector2)SelfObjVec3;
 		float fDiffX = (TargetPos.x-SelfPos.x);
 		float fDiffY = (TargetPos.y-SelfPos.y);
-		fCalcDeg = Mathf.Atan2(fDiffY,fDiffX)*57.29578f;
+		fCalcDeg = Mathf.Atan2(fDiffY,fDiffX)*Mathf.Rad2Deg;
 		fCalcDeg = fCalcDeg + DiffDeg;
-		NewVelocity.x = Mathf.Cos( 0.017453292f*fCalcDeg ) * SelfObjSpeed;
-		NewVelocity.y = Mathf.Sin( 0.017453292f*fCalcDeg ) * SelfObjSpeed;
+		NewVelocity.x = Mathf.Cos( Mathf.Deg2Rad*fCalcDeg ) * SelfObjSpeed;
+		NewVelocity.y = Mathf.Sin( Mathf.Deg2Rad*fCalcDeg ) * SelfObjSpeed;
 		return NewVelocity;
 	}
 	
@@ -107,10 +107,10 @@ public static class CommonScript {
 		Vector2 SelfPos = (Vector2)SelfObj.transform.position;
 		float fDiffX = (TargetPos.x-SelfPos.x);
 		float fDiffY = (TargetPos.y-SelfPos.y);
-		fCalcDeg = Mathf.Atan2(fDiffY,fDiffX)*57.29578f;
+		fCalcDeg = Mathf.Atan2(fDiffY,fDiffX)*Mathf.Rad2Deg;
 		fCalcDeg = fCalcDeg + DiffDeg;
-		NewVelocity.x = Mathf.Cos( 0.017453292f*fCalcDeg ) * SelfObjSpeed;
-		NewVelocity.y = Mathf.Sin( 0.017453292f*fCalcDeg ) * SelfObjSpeed;
+		NewVelocity.x = Mathf.Cos( Mathf.Deg2Rad*fCalcDeg ) * SelfObjSpeed;
+		NewVelocity.y = Mathf.Sin( Mathf.Deg2Rad*fCalcDeg ) * SelfObjSpeed;
 		return NewVelocity;
 	}
 	

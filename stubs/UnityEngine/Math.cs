@@ -79,6 +79,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = 0.017453292f;
 		public const float Rad2Deg = 57.29578f;
 
 		public static float Atan2( float y, float x ) => (float)Math.Atan2( y, x );
