@@ -11,7 +11,7 @@ public class BGMController : MonoBehaviour {
     }
     
     private AudioSource source;
-    private BGMController.E_BGM_STATE eState;
+    private E_BGM_STATE eState;
     private string NowBgmFileName = string.Empty;
 
     void Awake () {

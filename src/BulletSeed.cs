@@ -56,7 +56,7 @@ public class BulletSeed : MonoBehaviour {
 		if (bBlankFlag == false) {
 			StartCoroutine( DelayMethod(0.05f, () => {
 				nBlankCnt++;
-				if( (7.0f > ((float)nBlankCnt*0.05f)) && ((nBlankCnt % 2)==0) ) {
+				if( (7.0f > (nBlankCnt*0.05f)) && ((nBlankCnt % 2)==0) ) {
 					Color newColor1 = new Color(1.0f,1.0f,1.0f);
 					Sprite.GetComponent<SpriteRenderer>().color = newColor1;
 				}

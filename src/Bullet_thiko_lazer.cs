@@ -25,7 +25,7 @@ public class Bullet_thiko_lazer : MonoBehaviour {
 		GameObject[] PlayerObj = CommonScript.GetPlayerObject();
 		if (PlayerObj.Length > 0) {
 			transform.position = PlayerObj[0].transform.position;
-			Vector2 tmpvec2 = (Vector2)transform.position;
+			Vector2 tmpvec2 = transform.position;
 			tmpvec2.y += 1.9f;
 			transform.position = tmpvec2;
 		}

@@ -72,7 +72,7 @@ public static class CommonScript {
 		
 		GameObject[] constantGameObject = GameObject.FindGameObjectsWithTag( "MoveArea" );
 		if( constantGameObject.Length > 0 ) {
-			Vector2 CalcPos = (Vector2)constantGameObject[0].transform.position;
+			Vector2 CalcPos = constantGameObject[0].transform.position;
 			Vector2 CalcSize = constantGameObject[0].GetComponent<BoxCollider2D>().size;
 			//左下端
 			EndPoint[0].x = CalcPos.x - (CalcSize.x/2.0f);
@@ -89,8 +89,8 @@ public static class CommonScript {
 	public static Vector2 GetSearchVelocity( Vector3 SelfObjVec3, Vector3 TargetObjVec3, float SelfObjSpeed, float DiffDeg ) {
 		Vector2 NewVelocity;
 		float fCalcDeg = 0.0f;
-		Vector2 TargetPos = (Vector2)TargetObjVec3;
-		Vector2 SelfPos = (Vector2)SelfObjVec3;
+		Vector2 TargetPos = TargetObjVec3;
+		Vector2 SelfPos = SelfObjVec3;
 		float fDiffX = (TargetPos.x-SelfPos.x);
 		float fDiffY = (TargetPos.y-SelfPos.y);
 		fCalcDeg = Mathf.Atan2(fDiffY,fDiffX)*Mathf.Rad2Deg;
@@ -103,8 +103,8 @@ public static class CommonScript {
 	public static Vector2 GetSearchVelocity( GameObject SelfObj, GameObject TargetObj, float SelfObjSpeed, float DiffDeg ) {
 		Vector2 NewVelocity;
 		float fCalcDeg = 0.0f;
-		Vector2 TargetPos = (Vector2)TargetObj.transform.position;
-		Vector2 SelfPos = (Vector2)SelfObj.transform.position;
+		Vector2 TargetPos = TargetObj.transform.position;
+		Vector2 SelfPos = SelfObj.transform.position;
 		float fDiffX = (TargetPos.x-SelfPos.x);
 		float fDiffY = (TargetPos.y-SelfPos.y);
 		fCalcDeg = Mathf.Atan2(fDiffY,fDiffX)*Mathf.Rad2Deg;
@@ -168,8 +168,7 @@ public static class CommonScript {
 	public static int ConvertCharToNo( char c ) {
 		int iNum = 0;
 		if( ('A'<=c) && (c<='Z') ) {
-			int temp_c = (int)c;
-			iNum = (temp_c - 65);		//Aが０となるように
+			iNum = (c - 65);		//Aが０となるように
 		} else if( c=='.' ) {
 			iNum = (26);
 		}
