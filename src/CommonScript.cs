@@ -177,13 +177,13 @@ public static class CommonScript {
 
 ////////
 	public static char ConvertNoToChar( int no ) {
-		char iNum;
+		char cRet;
 		if( no == 26 ) {
-			iNum = '.';
+			cRet = '.';
 		} else {
-			iNum = (char)(no+65);		//Aが０となるように
+			cRet = (char)(no+65);		//Aが０となるように
 		}
-		return iNum;
+		return cRet;
 	}
 
 ////////

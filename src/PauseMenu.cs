@@ -199,14 +199,14 @@ public class PauseMenu : MonoBehaviour {
 		foreach(Transform child in transform){
 			if(child.name == "ContinueNum"){
 
-				Object[] sPrefab = Resources.LoadAll("Char/status");
-				int iArrayMax = sPrefab.Length;
+				Object[] loadObject = Resources.LoadAll("Char/status");
+				int iArrayMax = loadObject.Length;
 
 				int iStatusNo = (int)(fCountDownTime/2f);
-				string sGameOverText = string.Format("status_{0}", iStatusNo);
+				string spriteName = string.Format("status_{0}", iStatusNo);
 				for(int i=0; i< iArrayMax; i++){
-					if(sPrefab[i].name == sGameOverText){
-						child.GetComponent<Image>().sprite = sPrefab[i] as Sprite;
+					if(loadObject[i].name == spriteName){
+						child.GetComponent<Image>().sprite = loadObject[i] as Sprite;
 						break;
 					}
 				}

@@ -904,7 +904,7 @@ public class SceneController {
 
 	public class SceneRanking : SceneBase{
 
-		private const float TITLE_TO_TITLE_TIME = 10.0f;
+		private const float RANKING_TO_TITLE_TIME = 10.0f;
 
 
 		private float fToTitleTimer;
@@ -935,7 +935,7 @@ public class SceneController {
 
 			fToTitleTimer += this.deltaTime;
 			
-			if(fToTitleTimer > TITLE_TO_TITLE_TIME){
+			if(fToTitleTimer > RANKING_TO_TITLE_TIME){
 				ReqNextScene(Define.eGAMECTL_SCENE.TITLE);
 			}else{
 
@@ -989,10 +989,10 @@ public class SceneController {
 	
 	public class SceneGameover : SceneBase{
 
-		private const float TITLE_TO_TITLE_TIME = 10.0f;
+		private const float GAMEOVER_TO_RANKING_TIME = 10.0f;
 
 
-		private float fToTitleTimer;
+		private float fToRankingTimer;
 
 
 		//************************************************************
@@ -1005,7 +1005,7 @@ public class SceneController {
 
 			eScene = Define.eGAMECTL_SCENE.GAMEOVER;
 
-			fToTitleTimer = 0.0f;
+			fToRankingTimer = 0.0f;
 		}
 
 
@@ -1018,9 +1018,9 @@ public class SceneController {
 
 		public override void MoveScene(){
 
-			fToTitleTimer += this.deltaTime;
+			fToRankingTimer += this.deltaTime;
 			
-			if(fToTitleTimer > TITLE_TO_TITLE_TIME){
+			if(fToRankingTimer > GAMEOVER_TO_RANKING_TIME){
 				ReqNextScene(Define.eGAMECTL_SCENE.RANKING);
 			}else  if (Input.GetButton ("Shot")) {
 				ReqNextScene(Define.eGAMECTL_SCENE.RANKING);
