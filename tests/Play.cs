@@ -14,9 +14,11 @@ public abstract class Play
 {
 	protected readonly Scenes game;
 	protected readonly StringWriter heard = new StringWriter();		// what the game printed: the stand-in's audio lines among it
+	protected readonly StringWriter errors = new StringWriter();		// what the stand-in reported as errors
 
 	protected Play() {
 		Console.SetOut( heard );
+		Console.SetError( errors );
 		Host.Reset();
 		foreach( Type t in new[] { typeof(FadeManager), typeof(PauseManager), typeof(SoundPlayer) } ) {
 			typeof(Singleton<>).MakeGenericType( t ).GetField( "obj", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, null );

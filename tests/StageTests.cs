@@ -1,4 +1,3 @@
-using System.IO;
 using Define;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,15 +40,11 @@ public class StageTests : Play
 	public void StageWithNoPlayerLeftStillEndsInTheResultWhenTheBossFalls() {
 		NewGame();
 		Run( "60" );
-		TextWriter standardError = System.Console.Error;
-		StringWriter errors = new StringWriter();
-		System.Console.SetError( errors );
 		Object.Destroy( CommonScript.GetPlayerObject()[0] );
 		Enemy boss = Tagged( "Boss" ).GetComponent<Enemy>();
 		boss.hp = 1;
 		Object.Instantiate( game.BulletPlayer, boss.transform.position, Quaternion.Euler( 0, 0, 0 ) );
 		RunUntil( () => Now == eGAMECTL_SCENE.RESULT );
-		System.Console.SetError( standardError );
 		Assert.Equal( "", errors.ToString() );
 	}
 
